@@ -1,0 +1,8 @@
+// Stand-in for the ad plug-in's AdSize, which no registry serves: a plain empty class so that
+// the plug-in's client interfaces compile. No code here loads or shows ads.
+namespace GoogleMobileAds.Api
+{
+    public class AdSize
+    {
+    }
+}
