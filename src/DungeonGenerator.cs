@@ -930,9 +930,9 @@ public class DungeonGenerator : MonoBehaviour
                 {
                     GameObject[] tmpRooms = GetDungeonSize(GetRoom(x, y));
 
-                    // Keeps the larger group and destroys the other. On a tie, the newer group is
-                    // kept and the earlier one destroyed.
-                    if (tmpRooms.Length >= rooms.Length)
+                    // Keeps the larger group and destroys the other. On a tie, the earlier group is
+                    // kept, since a destroyed group stays in the grid until the frame ends.
+                    if (tmpRooms.Length > rooms.Length)
                     {
                         for (int i = 0; i < rooms.Length; i++)
                         {
