@@ -360,6 +360,7 @@ public class Enemy : MonoBehaviour {
 	private IEnumerator DestroyGo()
 	{
 		yield return new WaitForSeconds(1.0f);
+		zombieTextDead();
 		Destroy(gameObject);
 	}
 }

@@ -74,9 +74,11 @@ public class TurnTests
 		Assert.Equal(110, player.xp);
 		Assert.Equal(2, player.level);
 		Assert.NotNull(GameObject.Find("Blood"));
+		Assert.NotNull(GameObject.Find("ZombieText(Clone)"));
 		Assert.True(zombie.GetComponent<AudioSource>().isPlaying);
 		Play.Frames(20);
 		Assert.True(zombie == null);
+		Assert.Null(GameObject.Find("ZombieText(Clone)"));
 		Play.UI.RightClick();
 		Play.Frames(2);
 		Assert.Equal(start.x + 2, player.transform.position.x);

@@ -26,9 +26,9 @@ namespace UnityEngine
 			Host.scene.Add(this);
 		}
 
-		public bool activeSelf { get { return active; } }
+		internal bool activeSelf { get { return active; } }
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
