@@ -55,8 +55,9 @@ public static class ExampleScene
 	/// </summary>
 	private static void Build()
 	{
-		new GameObject("DungeonVariables").AddComponent<DungeonVariables>().size = size;
-		GameObject.Find("DungeonVariables").GetComponent<DungeonVariables>().type = type;
+		DungeonVariables variables = new GameObject("DungeonVariables").AddComponent<DungeonVariables>();
+		variables.size = size;
+		variables.type = type;
 		if (marker != null)
 		{
 			new GameObject("DungeonSize: " + marker);

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour (the engine can't be had
 // here): component lookup, enabling, and coroutines that Host.Frame runs.
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component>();
 		internal bool kept;
-		internal bool prefab;
 		private bool active = true;
 
 		public string tag = "Untagged";

@@ -43,7 +43,6 @@ namespace UnityEngine
 		/// </summary>
 		public static void Prefab(GameObject _go)
 		{
-			_go.prefab = true;
 			scene.Remove(_go);
 			foreach (Transform child in _go.transform.children)
 			{
@@ -100,18 +99,12 @@ namespace UnityEngine
 			{
 				Step(routine);
 			}
-			foreach (Object obj in destroys.ToList())
-			{
-				Remove(obj);
-			}
+			Remove(destroys);
 			destroys.Clear();
 			if (loadScene)
 			{
 				loadScene = false;
-				foreach (GameObject go in scene.Where(_go => _go.transform.parent == null && !_go.kept).ToList())
-				{
-					Remove(go);
-				}
+				Remove(scene.Where(_go => _go.transform.parent == null && !_go.kept).ToList<Object>());
 				sceneBuilder?.Invoke();
 			}
 		}
@@ -124,25 +117,32 @@ namespace UnityEngine
 			return scene.Where(_go => !_go.destroyed && _go.activeInHierarchy).SelectMany(_go => _go.components.OfType<MonoBehaviour>()).Where(_b => _b.enabled && !_b.destroyed);
 		}
 
-		private static void Remove(Object _obj)
+		/// <summary>
+		/// Destroys GameObjects with their children, and components, then drops them from the
+		/// scene and stops their coroutines.
+		/// </summary>
+		private static void Remove(List<Object> _objs)
 		{
-			GameObject go = _obj as GameObject;
-			if (_obj.destroyed)
+			if (_objs.Count == 0)
 			{
 				return;
 			}
-			if ((object)go != null)
+			foreach (Object obj in _objs.Where(_o => !_o.destroyed))
 			{
-				go.transform.parent?.children.Remove(go.transform);
-				go.Remove();
-				scene.RemoveAll(_go => _go.destroyed);
+				GameObject go = obj as GameObject;
+				if ((object)go != null)
+				{
+					go.transform.parent?.children.Remove(go.transform);
+					go.Remove();
+				}
+				else
+				{
+					Component component = (Component)obj;
+					component.destroyed = true;
+					component.gameObject.components.Remove(component);
+				}
 			}
-			else
-			{
-				Component component = (Component)_obj;
-				component.destroyed = true;
-				component.gameObject.components.Remove(component);
-			}
+			scene.RemoveAll(_go => _go.destroyed);
 			routines.RemoveAll(_r => _r.owner.destroyed);
 			Physics.version++;
 		}
@@ -186,7 +186,7 @@ namespace UnityEngine
 		internal static void Step(Routine _routine)
 		{
 			routines.Remove(_routine);
-			if (_routine.owner.destroyed || _routine.owner.gameObject.destroyed || !_routine.body.MoveNext())
+			if (_routine.owner.destroyed || !_routine.body.MoveNext())
 			{
 				return;
 			}

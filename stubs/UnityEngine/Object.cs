@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Object (the engine can't be had here): names, copies, deferred
 // destroys and the engine's null checks, written from the project's callers.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
