@@ -422,11 +422,14 @@ public class DungeonGenerator : MonoBehaviour
     GameObject[] GetDungeonSize(GameObject _startRoom)
     {
         // Depth-first walk over connected rooms. rooms collects every visited room, with r as its
-        // last index. roomsToRollBack is the backtrack stack, with k as its top.
+        // last index. roomsToRollBack is the backtrack stack, with k as its top. Both start with
+        // the start room.
         GameObject[] rooms = new GameObject[dungeonSize * dungeonSize];
         GameObject[] roomsToRollBack = new GameObject[dungeonSize * dungeonSize];
-        int r = -1;
-        int k = -1;
+        int r = 0;
+        int k = 0;
+        rooms[0] = _startRoom;
+        roomsToRollBack[0] = _startRoom;
         // Cell coordinates come back from world position, because rooms are placed at multiples of
         // roomSize.
         int _x = (int)_startRoom.transform.position.x / roomSize;
@@ -441,8 +444,8 @@ public class DungeonGenerator : MonoBehaviour
             bool[] dirs = GetRoomDir(_x, _y);
 
             // Directions are tried in the order north, east, south, west. The first unvisited
-            // reachable neighbour is taken.
-            if (dirs[0] && !HaveAlreadyBeInRoom(rooms, GetRoom(_x, _y + 1)))
+            // reachable neighbour that holds a room is taken.
+            if (dirs[0] && GetRoom(_x, _y + 1) != null && !HaveAlreadyBeInRoom(rooms, GetRoom(_x, _y + 1)))
             {
                 _y++;
                 k++;
@@ -450,7 +453,7 @@ public class DungeonGenerator : MonoBehaviour
                 rooms[r] = GetRoom(_x, _y);
                 roomsToRollBack[k] = GetRoom(_x, _y);
             }
-            else if (dirs[1] && !HaveAlreadyBeInRoom(rooms, GetRoom(_x + 1, _y)))
+            else if (dirs[1] && GetRoom(_x + 1, _y) != null && !HaveAlreadyBeInRoom(rooms, GetRoom(_x + 1, _y)))
             {
                 _x++;
                 k++;
@@ -458,7 +461,7 @@ public class DungeonGenerator : MonoBehaviour
                 rooms[r] = GetRoom(_x, _y);
                 roomsToRollBack[k] = GetRoom(_x, _y);
             }
-            else if (dirs[2] && !HaveAlreadyBeInRoom(rooms, GetRoom(_x, _y - 1)))
+            else if (dirs[2] && GetRoom(_x, _y - 1) != null && !HaveAlreadyBeInRoom(rooms, GetRoom(_x, _y - 1)))
             {
                 _y--;
                 k++;
@@ -466,7 +469,7 @@ public class DungeonGenerator : MonoBehaviour
                 rooms[r] = GetRoom(_x, _y);
                 roomsToRollBack[k] = GetRoom(_x, _y);
             }
-            else if (dirs[3] && !HaveAlreadyBeInRoom(rooms, GetRoom(_x - 1, _y)))
+            else if (dirs[3] && GetRoom(_x - 1, _y) != null && !HaveAlreadyBeInRoom(rooms, GetRoom(_x - 1, _y)))
             {
                 _x--;
                 k++;
@@ -916,9 +919,9 @@ public class DungeonGenerator : MonoBehaviour
     {
         loadingText = "Removing Islands";
         yield return new WaitForSeconds(0.1f);
-        // Holds the largest connected group found so far. It starts with one empty slot, so the
-        // first group found replaces it.
-        GameObject[] rooms = new GameObject[1];
+        // Holds the largest connected group found so far. It starts empty, so the first group
+        // found replaces it.
+        GameObject[] rooms = new GameObject[0];
 
         for (int x = 0; x < dungeonSize; x++)
         {
@@ -968,11 +971,12 @@ public class DungeonGenerator : MonoBehaviour
 
         // Two distinct random rooms are needed: x == 0 places the stairs, and x == 1 places the
         // player. A repeat draw is retried by x--. Since j starts at 0, index 0 is never taken on
-        // the first draw, and the loop ends only once two different indexes are drawn.
+        // the first draw, and the loop ends only once two different indexes are drawn. A single
+        // room takes both.
         for (int x = 0; x < 2; x++)
         {
             i = Random.Range(0, _rooms.Length);
-            if (i == j)
+            if (i == j && _rooms.Length > 1)
             {
                 x--;
             }

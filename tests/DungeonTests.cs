@@ -18,6 +18,10 @@ public class DungeonTests
 		Assert.Equal("Floor", Play.At(player.transform.position + new Vector3(0, 0, 0.6f)).tag);
 		Assert.True(player.enabled);
 		Assert.NotNull(GameObject.Find("right"));
+
+		// A dungeon of one room: the room is kept, and holds both the stairs and the player.
+		player = Play.Start(0, "1");
+		Assert.Same(GameObject.Find("Stairs Down").transform.parent, Play.At(player.transform.position + new Vector3(0, 0, 0.6f)).transform.parent);
 	}
 
 	[Fact]

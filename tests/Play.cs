@@ -12,7 +12,7 @@ static class Play
 	/// <summary>
 	/// A 6 by 6 dungeon in which no enemy has spawned near the player.
 	/// </summary>
-	public static Player Start(int _seed = 14, params string[] _args)
+	public static Player Start(int _seed = 18, params string[] _args)
 	{
 		Random.InitState(_seed);
 		ExampleScene.Load(_args);
