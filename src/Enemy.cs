@@ -163,7 +163,7 @@ public class Enemy : MonoBehaviour {
 			return null;
 		}
 		GameObject tmp = GetObjectOnPosition(_pos);
-		if (tmp.tag == "Roof") {
+		if (tmp == null || tmp.tag == "Roof") {
 			return null;
 		}
 		// Prune: a route already found is no longer than this branch would be.
@@ -283,15 +283,16 @@ public class Enemy : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Casts along +z and needs something hit behind every position it queries.
+	/// Casts along +z. Off the map nothing is hit, and it returns null.
 	/// </summary>
 	private GameObject GetObjectOnPosition(Vector3 _pos)
 	{
 		RaycastHit hit;
 		if (Physics.Raycast(_pos, Vector3.forward, out hit))
 		{
+			return hit.transform.gameObject;
 		}
-		return hit.transform.gameObject;
+		return null;
 	}
 	
 	private void SetZPosition()
@@ -315,19 +316,19 @@ public class Enemy : MonoBehaviour {
 		{
 			SetZPosition();
 			// Attacking an adjacent player, checked up, down, left then right, replaces moving.
-			if (GetObjectOnPosition(transform.position + new Vector3(0,1,0)).tag == "Player")
+			if (GetObjectOnPosition(transform.position + new Vector3(0,1,0))?.tag == "Player")
 			{
 				AttackPlayer();
 			}
-			else if (GetObjectOnPosition(transform.position - new Vector3(0,1,0)).tag == "Player")
+			else if (GetObjectOnPosition(transform.position - new Vector3(0,1,0))?.tag == "Player")
 			{
 				AttackPlayer();
 			}
-			else if (GetObjectOnPosition(transform.position - new Vector3(1,0,0)).tag == "Player")
+			else if (GetObjectOnPosition(transform.position - new Vector3(1,0,0))?.tag == "Player")
 			{
 				AttackPlayer();
 			}
-			else if (GetObjectOnPosition(transform.position + new Vector3(1,0,0)).tag == "Player")
+			else if (GetObjectOnPosition(transform.position + new Vector3(1,0,0))?.tag == "Player")
 			{
 				AttackPlayer();
 			}

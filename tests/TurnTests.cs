@@ -59,6 +59,15 @@ public class TurnTests
 		Assert.Equal(Play.Centre.y - 1, near.transform.position.y);
 		Assert.Equal(farStart, far.transform.position);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Path"));
+
+		// A dungeon of one room opens off the map: an enemy in its exit neither looks nor walks out.
+		Play.Start(0, "1");
+		Play.Place(0, 2);
+		GameObject door = Play.Enemy(0, 0, 5);
+		EndPlayerTurn();
+		Play.Frames(2);
+		Assert.Equal(Play.Centre.y + 4, door.transform.position.y);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Path"));
 	}
 
 	[Fact]
