@@ -76,6 +76,9 @@ public class RandomEnemy : MonoBehaviour
 			}
 		}
 		
+		// Slot 0 is never filled, so with no candidate nothing spawns.
+		if (tmpEnemys.Length == 1) return;
+
 		// Integer Random.Range excludes the upper bound: with 4 candidates this picks index 1, 2
 		// or 3.
 		enemy = tmpEnemys[Random.Range(1,tmpEnemys.Length)];

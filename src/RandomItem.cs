@@ -76,6 +76,9 @@ public class RandomItem : MonoBehaviour
 			}
 		}
 		
+		// Slot 0 is never filled, so with no candidate nothing spawns.
+		if (tmpItems.Length == 1) return;
+
 		// Integer Random.Range excludes the upper bound: with 4 candidates this picks index 1, 2
 		// or 3.
 		item = tmpItems[Random.Range(1,tmpItems.Length)];
